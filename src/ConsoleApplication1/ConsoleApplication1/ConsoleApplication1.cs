@@ -1,0 +1,26 @@
+namespace ConsoleApplication1
+{
+    using System.Collections.Generic;
+    using System.Data.Entity;
+    using System.Data.Entity.ModelConfiguration.Conventions;
+    using System.ComponentModel.DataAnnotations.Schema;
+    public class Taggable
+    {
+        public int Id { get; set; }
+        public List<Tag> Tags { get; set; }
+    }
+
+    [System.ComponentModel.DataAnnotations.Schema.Table("Articles")]
+    public class Article : Taggable
+    {
+        public string Name { get; set; }
+        public string ArticleType { get; set; }
+    }
+
+    [System.ComponentModel.DataAnnotations.Schema.Table("Quests")]
+    public class Quest : Taggable
+    {
+        public string Name { get; set; }
+        public string QuestType { get; set; }
+    }
+}
