@@ -9,6 +9,11 @@ namespace ConsoleApplication1
         {
         }
 
+        protected override void OnModelCreating(DbModelBuilder modelBuilder)
+        {
+            modelBuilder.Entity<Taggable>().HasMany(t => t.Tags).WithMany(t => t.Taggables);
+        }
+
         public System.Data.Entity.DbSet<Tag> Tags
         {
             get;
