@@ -10,14 +10,14 @@ namespace ConsoleApplication1
         public List<Tag> Tags { get; set; }
     }
 
-    [System.ComponentModel.DataAnnotations.Schema.Table("Articles")]
+    [Table("Articles")]
     public class Article : Taggable
     {
         public string Name { get; set; }
         public string ArticleType { get; set; }
     }
 
-    [System.ComponentModel.DataAnnotations.Schema.Table("Quests")]
+    [Table("Quests")]
     public class Quest : Taggable
     {
         public string Name { get; set; }
