@@ -11,40 +11,40 @@ namespace ConsoleApplication1
             var c = new Repository();
 
             {
-                var tag1 = new Tag();
-                tag1.Name = "test1";
-                c.Tags.Add(tag1);
+                var tag = new Tag();
+                tag.Name = "test1";
+                c.Tags.Add(tag);
                 c.SaveChanges();
 
-                tag1 = new Tag();
-                tag1.Name = "test2";
-                c.Tags.Add(tag1);
+                tag = new Tag();
+                tag.Name = "test2";
+                c.Tags.Add(tag);
                 c.SaveChanges();
 
-                tag1 = new Tag();
-                tag1.Name = "test3";
-                c.Tags.Add(tag1);
+                tag = new Tag();
+                tag.Name = "test3";
+                c.Tags.Add(tag);
                 c.SaveChanges();
 
-                tag1 = new Tag();
-                tag1.Name = "test4";
-                c.Tags.Add(tag1);
+                tag = new Tag();
+                tag.Name = "test4";
+                c.Tags.Add(tag);
                 c.SaveChanges();
             }
 
             {
-                var a1 = new Article();
-                a1.Tags = c.Tags.ToList();
-                a1.Name = "article 1";
-                c.Taggables.Add(a1);
+                var article = new Article();
+                article.Tags = c.Tags.ToList();
+                article.Name = "article 1";
+                c.Taggables.Add(article);
 
-                var a2 = new Quest();
-                a2.Tags = c.Tags.ToList().Skip(2).ToList();
-                c.Taggables.Add(a2);
+                var quest = new Quest();
+                quest.Tags = c.Tags.ToList().Skip(2).ToList();
+                c.Taggables.Add(quest);
                 c.SaveChanges();
             }
 
-            var test = c.Taggables.Where(ttt => ttt is Article).ToList();
+            var articles = c.Taggables.Where(taggable => taggable is Article).ToList();
         }
     }
 }
